@@ -1,0 +1,7 @@
+namespace ClassLibraryEntities
+{
+    public class EntCat
+    {
+        public string catname { get; set; }
+    }
+}
