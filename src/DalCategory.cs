@@ -1,4 +1,5 @@
 using ClassLibraryEntities;
+using System.Data;
 using System.Data.SqlClient;
 
 namespace ClassLibraryDAL
@@ -6,10 +7,20 @@ namespace ClassLibraryDAL
     public class DalCategory
     {
         /// <summary>
-        /// Takes the category entity but runs no command; nothing reaches the database.
+        /// Saves one category with its name.
         /// </summary>
         public static void SaveCategories(EntCat ec)
         {
+            SqlConnection con = DalHelper.GetConnection();
+            SqlCommand cmd = new SqlCommand("SP_SaveCategories", con);
+            cmd.CommandType = CommandType.StoredProcedure;
+            cmd.Parameters.AddWithValue("@catname", ec.catname);
+            con.Open();
+            using (con)
+            {
+                cmd.ExecuteNonQuery();
+                con.Close();
+            }
         }
     }
 }

@@ -11,11 +11,11 @@ namespace ClassLibraryDAL
             SqlConnection con = DalHelper.GetConnection();
             SqlCommand cmd = new SqlCommand("SP_SavewriterInfo", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@pageimagedata", ew.englishname);
-            cmd.Parameters.AddWithValue("@imagesize", ew.urduname);
-            cmd.Parameters.AddWithValue("@imagename", ew.imageurl);
-            cmd.Parameters.AddWithValue("@pageimagedata", ew.phone);
-            cmd.Parameters.AddWithValue("@imagesize", ew.email);
+            cmd.Parameters.AddWithValue("@englishname", ew.englishname);
+            cmd.Parameters.AddWithValue("@urduname", ew.urduname);
+            cmd.Parameters.AddWithValue("@imageurl", ew.imageurl);
+            cmd.Parameters.AddWithValue("@phone", ew.phone);
+            cmd.Parameters.AddWithValue("@email", ew.email);
             con.Open();
             using (con)
             {

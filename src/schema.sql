@@ -1,4 +1,9 @@
 -- The newspaper site's database: the tables and the stored procedures that the DAL calls.
+CREATE TABLE Category (catid INTEGER IDENTITY(1,1) PRIMARY KEY, catname NVARCHAR(200))
+GO
+CREATE TABLE Writer (writerid INTEGER IDENTITY(1,1) PRIMARY KEY, englishname NVARCHAR(200), urduname NVARCHAR(200),
+    imageurl NVARCHAR(500), phone NVARCHAR(50), email NVARCHAR(200))
+GO
 CREATE TABLE Employee (id INT PRIMARY KEY, Fname NVARCHAR(100))
 GO
 CREATE TABLE LatestNews (newsid INTEGER IDENTITY(1,1) PRIMARY KEY, newstitle NVARCHAR(500),
@@ -14,6 +19,13 @@ CREATE TABLE NewsPaperPages (npid INTEGER IDENTITY(1,1) PRIMARY KEY, pagetitle N
 GO
 CREATE TABLE NewsDetail (ndid INTEGER IDENTITY(1,1) PRIMARY KEY, pagetitle NVARCHAR(500), coordinate NVARCHAR(500),
     NewsHeading NVARCHAR(500), NewsDetails NVARCHAR(4000), ImageUrl NVARCHAR(500))
+GO
+CREATE PROCEDURE SP_SaveCategories @catname NVARCHAR(200) AS
+INSERT INTO Category (catname) VALUES (@catname)
+GO
+CREATE PROCEDURE SP_SavewriterInfo @englishname NVARCHAR(200), @urduname NVARCHAR(200), @imageurl NVARCHAR(500),
+    @phone NVARCHAR(50), @email NVARCHAR(200) AS
+INSERT INTO Writer (englishname, urduname, imageurl, phone, email) VALUES (@englishname, @urduname, @imageurl, @phone, @email)
 GO
 CREATE PROCEDURE SP_SaveEmployee @id INT, @Fname NVARCHAR(100) AS
 INSERT INTO Employee (id, Fname) VALUES (@id, @Fname)

@@ -31,14 +31,14 @@ namespace Tests
     [Collection("database")]
     public class DalTests
     {
-        // The last row of a table, read with a plain SELECT where no procedure reads it.
-        static object[] LastRow(string table)
+        // The rows of a table, read with a plain SELECT where no procedure reads it.
+        static object[][] Rows(string table)
         {
             using (SqlConnection con = DalHelper.GetConnection())
             {
                 DataTable dt = new DataTable();
                 new SqlDataAdapter("SELECT * FROM " + table + " ORDER BY 1", con).Fill(dt);
-                return dt.Rows[dt.Rows.Count - 1].ItemArray;
+                return dt.Rows.Cast<DataRow>().Select(r => r.ItemArray).ToArray();
             }
         }
 
@@ -68,17 +68,33 @@ namespace Tests
         }
 
         [Fact]
+        public void SaveCategories_StoresEachName()
+        {
+            DalCategory.SaveCategories(new EntCat { catname = "Sports" });
+            DalCategory.SaveCategories(new EntCat { catname = "Business" });
+            Assert.Equal(new[] { new object[] { 1, "Sports" }, new object[] { 2, "Business" } }, Rows("Category"));
+        }
+
+        [Fact]
+        public void SavewriterInfo_StoresEachValueInItsColumn()
+        {
+            DalWriter.SavewriterInfo(new EntWriter { englishname = "Ali", urduname = "علی", imageurl = "a.jpg", phone = "111", email = "a@x.pk" });
+            DalWriter.SavewriterInfo(new EntWriter { englishname = "Sara", urduname = "سارہ", imageurl = "s.jpg", phone = "222", email = "s@x.pk" });
+            Assert.Equal(new[] { new object[] { 1, "Ali", "علی", "a.jpg", "111", "a@x.pk" }, new object[] { 2, "Sara", "سارہ", "s.jpg", "222", "s@x.pk" } }, Rows("Writer"));
+        }
+
+        [Fact]
         public void SaveEmployee_StoresIdAndFirstName()
         {
             DalEmployee.SaveEmployee(new EntEmployee { Id = 42, Fname = "Sana" });
-            Assert.Equal(new object[] { 42, "Sana" }, LastRow("Employee"));
+            Assert.Equal(new object[] { 42, "Sana" }, Rows("Employee").Last());
         }
 
         [Fact]
         public void SaveLatesNews_StoresEveryField()
         {
             DalLatestNews.SaveLatesNews(News("Budget"));
-            Assert.Equal(new object[] { "Budget", "d", "i.jpg", "t.jpg" }, LastRow("LatestNews").Skip(1));
+            Assert.Equal(new object[] { "Budget", "d", "i.jpg", "t.jpg" }, Rows("LatestNews").Last().Skip(1));
         }
 
         [Fact]
@@ -96,7 +112,7 @@ namespace Tests
         {
             DalLatestNews.SaveLatesNews(News("Wanted"));
             DalLatestNews.SaveLatesNews(News("Other"));
-            int id = (int)LastRow("LatestNews")[0] - 1;
+            int id = (int)Rows("LatestNews").Last()[0] - 1;
             Assert.Equal(new[] { "Wanted" }, Column(DalLatestNews.GetLatesNewsDetailById(id.ToString()), "newstitle"));
         }
 
@@ -104,7 +120,7 @@ namespace Tests
         public void MagazineCreate_StoresAMagazineWithItsTime()
         {
             DalMagazineDetails.MagazineCreate();
-            object[] row = LastRow("Magazine");
+            object[] row = Rows("Magazine").Last();
             Assert.Equal(1, row[0]);
             Assert.NotEqual(DBNull.Value, row[1]);
         }
@@ -113,14 +129,14 @@ namespace Tests
         public void MagazinePagesCreate_StoresThePage()
         {
             DalMagazineDetails.MagazinePagesCreate(new EntMagazine { magazineid = 3, pageurl = "m.jpg", title = "Cover", writerid = 9 });
-            Assert.Equal(new object[] { 3, "m.jpg", "Cover", 9 }, LastRow("MagazinePages").Skip(1));
+            Assert.Equal(new object[] { 3, "m.jpg", "Cover", 9 }, Rows("MagazinePages").Last().Skip(1));
         }
 
         [Fact]
         public void SaveNewsPaperPage_StoresTitleAndImage()
         {
             SavePage("p9");
-            Assert.Equal(new object[] { "p9", "p9.jpg" }, LastRow("NewsPaperPages").Skip(1));
+            Assert.Equal(new object[] { "p9", "p9.jpg" }, Rows("NewsPaperPages").Last().Skip(1));
         }
 
         [Fact]
@@ -128,7 +144,7 @@ namespace Tests
         {
             SavePage("p10");
             DataTable dt = DalNewPaperPages.SP_GetNewsPageimagesAdmin();
-            Assert.Equal(LastRow("NewsPaperPages"), dt.Rows[dt.Rows.Count - 1].ItemArray);
+            Assert.Equal(Rows("NewsPaperPages").Last(), dt.Rows[dt.Rows.Count - 1].ItemArray);
         }
 
         [Fact]
@@ -159,7 +175,7 @@ namespace Tests
         public void SaveNewsDetail_StoresTheRegion()
         {
             SaveRegion("p14", "1,2");
-            Assert.Equal(new object[] { "p14", "1,2", "h1,2", "d", "i.jpg" }, LastRow("NewsDetail").Skip(1));
+            Assert.Equal(new object[] { "p14", "1,2", "h1,2", "d", "i.jpg" }, Rows("NewsDetail").Last().Skip(1));
         }
 
         [Fact]
