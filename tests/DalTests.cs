@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
-using System.IO;
 using System.Linq;
 using ClassLibraryDAL;
 using ClassLibraryEntities;
@@ -13,7 +12,7 @@ namespace Tests
     // Starts the SQL Server stand-in with src/schema.sql on the port that App.config names.
     public class StandInFixture : IDisposable
     {
-        readonly SqlServer server = new SqlServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"),
+        readonly SqlServer server = new SqlServer("schema.sql",
             int.Parse(new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["khaleejnews"].ConnectionString).DataSource.Split(',')[1]));
 
         public void Dispose()
@@ -57,11 +56,6 @@ namespace Tests
             DalNewPaperPages.SaveNewsPaperPage(new EntNewsPaperPages { pagetitle = title, pageimageUrl = title + ".jpg" });
         }
 
-        static int PageId(string title)
-        {
-            return DalNewPaperPages.SP_GetNewsPageimagesAdmin().Rows.Cast<DataRow>().Where(r => (string)r["pagetitle"] == title).Select(r => (int)r["npid"]).Single();
-        }
-
         static void SaveRegion(string page, string coordinate)
         {
             DalNewPaperPages.SaveNewsDetail(new EntNewsDetail { pagetitle = page, coordinate = coordinate, Heading = "h" + coordinate, NewsDetails = "d", ImageUrl = "i.jpg" });
@@ -78,9 +72,9 @@ namespace Tests
         [Fact]
         public void SavewriterInfo_StoresEachValueInItsColumn()
         {
-            DalWriter.SavewriterInfo(new EntWriter { englishname = "Ali", urduname = "علی", imageurl = "a.jpg", phone = "111", email = "a@x.pk" });
-            DalWriter.SavewriterInfo(new EntWriter { englishname = "Sara", urduname = "سارہ", imageurl = "s.jpg", phone = "222", email = "s@x.pk" });
-            Assert.Equal(new[] { new object[] { 1, "Ali", "علی", "a.jpg", "111", "a@x.pk" }, new object[] { 2, "Sara", "سارہ", "s.jpg", "222", "s@x.pk" } }, Rows("Writer"));
+            DalWriter.SavewriterInfo(new EntWriter { englishname = "Ali", urduname = "علی", imageurl = "a", phone = "1", email = "a@x" });
+            DalWriter.SavewriterInfo(new EntWriter { englishname = "Sara", urduname = "سارہ", imageurl = "s", phone = "2", email = "s@x" });
+            Assert.Equal(new[] { new object[] { 1, "Ali", "علی", "a", "1", "a@x" }, new object[] { 2, "Sara", "سارہ", "s", "2", "s@x" } }, Rows("Writer"));
         }
 
         [Fact]
@@ -111,18 +105,16 @@ namespace Tests
         public void GetLatesNewsDetailById_ReturnsThatItem()
         {
             DalLatestNews.SaveLatesNews(News("Wanted"));
+            string id = Rows("LatestNews").Last()[0].ToString();
             DalLatestNews.SaveLatesNews(News("Other"));
-            int id = (int)Rows("LatestNews").Last()[0] - 1;
-            Assert.Equal(new[] { "Wanted" }, Column(DalLatestNews.GetLatesNewsDetailById(id.ToString()), "newstitle"));
+            Assert.Equal(new[] { "Wanted" }, Column(DalLatestNews.GetLatesNewsDetailById(id), "newstitle"));
         }
 
         [Fact]
         public void MagazineCreate_StoresAMagazineWithItsTime()
         {
             DalMagazineDetails.MagazineCreate();
-            object[] row = Rows("Magazine").Last();
-            Assert.Equal(1, row[0]);
-            Assert.NotEqual(DBNull.Value, row[1]);
+            Assert.NotEqual(DBNull.Value, Assert.Single(Rows("Magazine"))[1]);
         }
 
         [Fact]
@@ -143,8 +135,7 @@ namespace Tests
         public void GetNewsPageimagesAdmin_ListsThePagesWithTheirIds()
         {
             SavePage("p10");
-            DataTable dt = DalNewPaperPages.SP_GetNewsPageimagesAdmin();
-            Assert.Equal(Rows("NewsPaperPages").Last(), dt.Rows[dt.Rows.Count - 1].ItemArray);
+            Assert.Equal(Rows("NewsPaperPages"), DalNewPaperPages.SP_GetNewsPageimagesAdmin().Rows.Cast<DataRow>().Select(r => r.ItemArray));
         }
 
         [Fact]
@@ -166,7 +157,7 @@ namespace Tests
         public void DeleteNewsPageimages_RemovesThePageFromBothLists()
         {
             SavePage("p13");
-            DalNewPaperPages.DeleteNewsPageimages(PageId("p13"));
+            DalNewPaperPages.DeleteNewsPageimages((int)Rows("NewsPaperPages").Last()[0]);
             Assert.DoesNotContain("p13", Column(DalNewPaperPages.SP_GetNewsPageimagesAdmin(), "pagetitle"));
             Assert.DoesNotContain("p13", Column(DalNewPaperPages.GetAllNewsPageimages(), "pagetitle"));
         }
@@ -208,7 +199,7 @@ namespace Tests
         public void DeleteData_RunsTheProcedure()
         {
             SavePage("p18");
-            DalCrud.DeleteData("Sp_DeleteNewsPaperPage", new[] { new SqlParameter("@npid", PageId("p18")) });
+            DalCrud.DeleteData("Sp_DeleteNewsPaperPage", new[] { new SqlParameter("@npid", Rows("NewsPaperPages").Last()[0]) });
             Assert.DoesNotContain("p18", Column(DalNewPaperPages.GetAllNewsPageimages(), "pagetitle"));
         }
 
