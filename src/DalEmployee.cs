@@ -11,16 +11,17 @@ namespace ClassLibraryDAL
         /// </summary>
         public static void SaveEmployee(EntEmployee ep)
         {
-            // The connection is not in a using block, so if the call throws it stays open until
-            // collected.
             SqlConnection con = DalHelper.GetConnection();
             SqlCommand cmd = new SqlCommand("SP_SaveEmployee", con);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@id", ep.Id);
             cmd.Parameters.AddWithValue("@Fname", ep.Fname);
             con.Open();
-            cmd.ExecuteNonQuery();
-            con.Close();
+            using (con)
+            {
+                cmd.ExecuteNonQuery();
+                con.Close();
+            }
         }
     }
 }

@@ -157,11 +157,11 @@ namespace ClassLibraryDAL
             // The connection is already open here, so Fill leaves it open; the using block closes
             // it.
             cnn.Open();
-            SqlDataAdapter sda = new SqlDataAdapter(cmd);
-            DataTable dt = new DataTable();
-            sda.Fill(dt);
             using (cnn)
             {
+                SqlDataAdapter sda = new SqlDataAdapter(cmd);
+                DataTable dt = new DataTable();
+                sda.Fill(dt);
                 cmd.ExecuteNonQuery();
                 cnn.Close();
                 return dt;
