@@ -29,16 +29,16 @@ namespace ClassLibraryDAL
         /// Saves one clickable region on a page; the page title and coordinate string link the
         /// detail to its page image.
         /// </summary>
-        public static void SaveNewsDetail(EntNewsDetail npp)
+        public static void SaveNewsDetail(EntNewsDetail nd)
         {
             SqlConnection cnn = DalHelper.GetConnection();
             SqlCommand cmd = new SqlCommand("SP_SaveNewsDetail", cnn);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@pagetitle", npp.pagetitle);
-            cmd.Parameters.AddWithValue("@coordinate", npp.coordinate);
-            cmd.Parameters.AddWithValue("@NewsHeading", npp.Heading);
-            cmd.Parameters.AddWithValue("@NewsDetails", npp.NewsDetails);
-            cmd.Parameters.AddWithValue("@ImageUrl", npp.ImageUrl);
+            cmd.Parameters.AddWithValue("@pagetitle", nd.pagetitle);
+            cmd.Parameters.AddWithValue("@coordinate", nd.coordinate);
+            cmd.Parameters.AddWithValue("@NewsHeading", nd.Heading);
+            cmd.Parameters.AddWithValue("@NewsDetails", nd.NewsDetails);
+            cmd.Parameters.AddWithValue("@ImageUrl", nd.ImageUrl);
             cnn.Open();
             using (cnn)
             {
@@ -147,13 +147,13 @@ namespace ClassLibraryDAL
         /// <summary>
         /// Looks up one news detail by page title plus the coordinate string of the clicked region.
         /// </summary>
-        public static DataTable ReadNewsDetails(string pagetitle, string cood)
+        public static DataTable ReadNewsDetails(string pagetitle, string coordinate)
         {
             SqlConnection cnn = DalHelper.GetConnection();
             SqlCommand cmd = new SqlCommand("SP_ReadNewsDetailsById", cnn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@pagetitle", pagetitle);
-            cmd.Parameters.AddWithValue("@coordinate", cood);
+            cmd.Parameters.AddWithValue("@coordinate", coordinate);
             // The connection is already open here, so Fill leaves it open; the using block closes
             // it.
             cnn.Open();
